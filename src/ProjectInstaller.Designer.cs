@@ -1,0 +1,33 @@
+using System.Configuration.Install;
+using System.ServiceProcess;
+using PELDEBEX.Utils.Common;
+
+namespace PELDEBEX.ServerCluster.Personal
+{
+	partial class ProjectInstaller
+	{
+		private ServiceInstaller serviceInstaller;
+
+		private ServiceProcessInstaller serviceProcessInstaller;
+
+		private void InitializeComponent()
+		{
+			serviceProcessInstaller = new ServiceProcessInstaller();
+			serviceInstaller = new ServiceInstaller();
+			serviceProcessInstaller.Account = ServiceAccount.LocalSystem;
+			serviceProcessInstaller.Password = null;
+			serviceProcessInstaller.Username = null;
+			serviceInstaller.ServiceName = "Personal.Service";
+			serviceInstaller.ServicesDependedOn = new string[1]
+			{
+				"Spooler"
+			};
+			serviceInstaller.StartType = ServiceStartMode.Automatic;
+			base.Installers.AddRange(new Installer[2]
+			{
+				serviceProcessInstaller,
+				serviceInstaller
+			});
+		}
+	}
+}
