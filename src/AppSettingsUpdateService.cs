@@ -120,4 +120,54 @@ namespace PELDEBEX.ServerCluster.Personal
             return 0;
         }
     }
+
+    public class AppSettingsUpdateServiceV1 : IAppSettingsUpdateService
+    {
+        public void Update()
+        {
+            var appSettings = new AppSettingsV1();
+            appSettings.Initialize();
+            AppSettingsUtils.Save(appSettings);
+        }
+    }
+
+    public class AppSettingsUpdateServiceV2 : IAppSettingsUpdateService
+    {
+        /// <summary>
+        /// Keeps the Web section and adds a Serilog sub-logger that writes the service's own log
+        /// lines to a file under Logs/.
+        /// </summary>
+        public void Update()
+        {
+            var appSettingsV1 = AppSettingsUtils.Load<AppSettingsV1>();
+
+            var configureLogger = new AppSettingsSerilogArgsConfigureLoggerV2
+            {
+                Filter = new List<AppSettingsSerilogFilterV2>
+                {
+                    new AppSettingsSerilogFilterV2
+                    {
+                        Name = "ByIncludingOnly",
+                        Args = new AppSettingsSerilogFilterArgsV2
+                        {
+                            Expression = new AppSettingsSerilogExpressionV2("SourceContext", "StartsWith", "PELDEBEX.ServerCluster.Personal").ToString()
+                        }
+                    }
+                }
+            };
+            configureLogger.WriteTo.Add(new AppSettingsSerilogConfigureLoggerWriteToV2
+            {
+                Name = "File",
+                Args = new Dictionary<string, object> { { "path", "Logs/Personal.Service.log" } }
+            });
+
+            var appSettings = new AppSettingsV2 { Web = appSettingsV1.Web, Serilog = new AppSettingsSerilogV2() };
+            appSettings.Serilog.WriteTo.Add(new AppSettingsSerilogWriteToV2
+            {
+                Name = "Logger",
+                Args = new AppSettingsSerilogArgsV2 { ConfigureLogger = configureLogger }
+            });
+            AppSettingsUtils.Save(appSettings);
+        }
+    }
 }

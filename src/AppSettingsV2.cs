@@ -2,6 +2,41 @@ using System.Collections.Generic;
 
 namespace PELDEBEX.ServerCluster.Personal
 {
+    public class AppSettingsV2 : AppSettingsBase
+    {
+        /// <summary>
+        /// The version is set on construction, so a freshly built V2 object always saves as "2".
+        /// </summary>
+        public AppSettingsV2()
+        {
+            Version = "2";
+        }
+
+        public AppSettingsWebV1 Web { get; set; }
+
+        /// <summary>
+        /// The section that LogProviderUtils.InitLogging reads.
+        /// </summary>
+        public AppSettingsSerilogV2 Serilog { get; set; }
+    }
+
+    public class AppSettingsSerilogV2
+    {
+        public AppSettingsSerilogV2()
+        {
+            WriteTo = new List<AppSettingsSerilogWriteToV2>();
+        }
+
+        public IList<AppSettingsSerilogWriteToV2> WriteTo { get; set; }
+    }
+
+    public class AppSettingsSerilogWriteToV2
+    {
+        public string Name { get; set; }
+
+        public AppSettingsSerilogArgsV2 Args { get; set; }
+    }
+
     public class AppSettingsSerilogArgsConfigureLoggerV2
     {
         public AppSettingsSerilogArgsConfigureLoggerV2()
