@@ -56,7 +56,7 @@ namespace PELDEBEX.ServerCluster.Personal
 				logger = AppLogger.CreateLogger(MethodBase.GetCurrentMethod()?.DeclaringType);
 				logger.LogInformation("此操作系统是{num}位操作系统", (IntPtr.Size != 8) ? 32 : 64);
 				CheckDotnetVersion();
-				logger.LogInformation("此服务启动位置是{CurrentDir}");
+				logger.LogInformation("此服务启动位置是{CurrentDir}", (object)Environment.CurrentDirectory);
 				logger.LogInformation("程序当前所在文件夹路径是{CurrentDir}", (object)AppDomain.CurrentDomain.BaseDirectory);
 				// The copies below only fill in missing files, so edited copies in My_Download are
 				// never overwritten.
@@ -103,7 +103,7 @@ namespace PELDEBEX.ServerCluster.Personal
 
 		protected override void OnStop()
 		{
-			logger.LogDebug("开始关闭服务");
+			logger?.LogDebug("开始关闭服务");
 			// The exit flag is written before the worker is aborted so the manager can see a
 			// requested stop.
 			Manager.WriteExitFlag();
@@ -115,7 +115,7 @@ namespace PELDEBEX.ServerCluster.Personal
 				}
 				catch (Exception value)
 				{
-					logger.LogError(value, "程序退出");
+					logger?.LogError(value, "程序退出");
 				}
 			}
 			// PersonalManager stays null if startup failed or was aborted before construction.
@@ -130,7 +130,7 @@ namespace PELDEBEX.ServerCluster.Personal
 					logger.LogError(value2, "程序退出");
 				}
 			}
-			logger.LogDebug("成功关闭服务");
+			logger?.LogDebug("成功关闭服务");
 		}
 
 		private static void UpdateAppSettings()

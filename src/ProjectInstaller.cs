@@ -33,19 +33,19 @@ namespace PELDEBEX.ServerCluster.Personal
             if (IsServiceInstalled("Personal.Service"))
             {
                 // 如果服务已存在，则不重新安装
+                stateSaver["ServiceExisted"] = true;
                 return;
             }
             base.Install(stateSaver);
         }
 
         /// <summary>
-        /// Commit is skipped under the same test; after a fresh Install the service exists, so base
-        /// Commit is skipped there as well.
+        /// Commit is skipped only when Install was, so a fresh install is committed.
         /// </summary>
         public override void Commit(IDictionary savedState)
         {
             // 检查服务是否已存在
-            if (IsServiceInstalled("Personal.Service"))
+            if (savedState["ServiceExisted"] != null)
             {
                 // 如果服务已存在，则不重新安装
                 return;
