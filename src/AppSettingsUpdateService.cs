@@ -96,8 +96,8 @@ namespace PELDEBEX.ServerCluster.Personal
                 NullValueHandling = NullValueHandling.Ignore
             };
 
-            using (var sw = File.OpenText(Constant.AppSettingsJsonPath))
-                return serializer.Deserialize<T>(new JsonTextReader(sw));
+            using (var sr = File.OpenText(Constant.AppSettingsJsonPath))
+                return serializer.Deserialize<T>(new JsonTextReader(sr));
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace PELDEBEX.ServerCluster.Personal
         /// <summary>
         /// Explicit name keeps the lower-case JSON key on save and load.
         /// </summary>
-        [Newtonsoft.Json.JsonPropertyAttribute("configureLogger")]
+        [Newtonsoft.Json.JsonProperty("configureLogger")]
         public AppSettingsSerilogArgsConfigureLoggerV2 ConfigureLogger { get; set; }
     }
 
@@ -99,7 +99,7 @@ namespace PELDEBEX.ServerCluster.Personal
         /// <summary>
         /// Explicit name keeps the lower-case JSON key on save and load.
         /// </summary>
-        [Newtonsoft.Json.JsonPropertyAttribute("expression")]
+        [Newtonsoft.Json.JsonProperty("expression")]
         public string Expression { get; set; }
     }
 

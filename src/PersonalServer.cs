@@ -56,8 +56,8 @@ namespace PELDEBEX.ServerCluster.Personal
 				logger = AppLogger.CreateLogger(MethodBase.GetCurrentMethod()?.DeclaringType);
 				logger.LogInformation("此操作系统是{num}位操作系统", (IntPtr.Size != 8) ? 32 : 64);
 				CheckDotnetVersion();
-				logger.LogInformation("此服务启动位置是{CurrentDir}", (object)Environment.CurrentDirectory);
-				logger.LogInformation("程序当前所在文件夹路径是{CurrentDir}", (object)AppDomain.CurrentDomain.BaseDirectory);
+				logger.LogInformation("此服务启动位置是{CurrentDir}", Environment.CurrentDirectory);
+				logger.LogInformation("程序当前所在文件夹路径是{CurrentDir}", AppDomain.CurrentDomain.BaseDirectory);
 				// The copies below only fill in missing files, so edited copies in My_Download are
 				// never overwritten.
 				if (!Directory.Exists("My_Download"))
@@ -75,9 +75,9 @@ namespace PELDEBEX.ServerCluster.Personal
 				Connect.InstanceOf().Config("Config/Database.config");
 				logger.LogInformation("1---程序启动11111");
 			}
-			catch (Exception value)
+			catch (Exception ex)
 			{
-				logger?.LogError(value, "init failed error");
+				logger?.LogError(ex, "init failed error");
 				// Any init failure ends the whole process with code 1 instead of running without
 				// configuration or database.
 				Environment.Exit(1);
@@ -89,14 +89,14 @@ namespace PELDEBEX.ServerCluster.Personal
 				PersonalManager.Start();
 				logger.LogDebug("人脸机业务启动完成");
 			}
-			catch (ConfigurationErrorsException value2)
+			catch (ConfigurationErrorsException ex)
 			{
-				logger.LogError(value2, "程序初始化失败");
+				logger.LogError(ex, "程序初始化失败");
 				Environment.Exit(1);
 			}
-			catch (Exception value3)
+			catch (Exception ex)
 			{
-				logger.LogError(value3, "程序初始化失败");
+				logger.LogError(ex, "程序初始化失败");
 				Environment.Exit(1);
 			}
 		}
@@ -113,9 +113,9 @@ namespace PELDEBEX.ServerCluster.Personal
 				{
 					Service_Thread.Abort();
 				}
-				catch (Exception value)
+				catch (Exception ex)
 				{
-					logger?.LogError(value, "程序退出");
+					logger?.LogError(ex, "程序退出");
 				}
 			}
 			// PersonalManager stays null if startup failed or was aborted before construction.
@@ -125,9 +125,9 @@ namespace PELDEBEX.ServerCluster.Personal
 				{
 					PersonalManager.Stop();
 				}
-				catch (Exception value2)
+				catch (Exception ex)
 				{
-					logger.LogError(value2, "程序退出");
+					logger.LogError(ex, "程序退出");
 				}
 			}
 			logger?.LogDebug("成功关闭服务");
@@ -135,25 +135,24 @@ namespace PELDEBEX.ServerCluster.Personal
 
 		private static void UpdateAppSettings()
 		{
-			((IAppSettingsUpdateManager)new AppSettingsUpdateManager(new AppSettingsUpdateServiceFactory())).Update();
+			new AppSettingsUpdateManager(new AppSettingsUpdateServiceFactory()).Update();
 		}
 
 		private static void ExportCert()
 		{
-			string text = "AuthorizationCertificate.pfx";
+			string certFileName = "AuthorizationCertificate.pfx";
 			// Written only when absent, so an existing certificate on disk takes precedence over
 			// the embedded one.
-			if (!File.Exists(text))
+			if (!File.Exists(certFileName))
 			{
-				File.WriteAllBytes(text, Resources.AuthorizationCertificate);
+				File.WriteAllBytes(certFileName, Resources.AuthorizationCertificate);
 			}
 		}
 
 		private static void CheckDotnetVersion()
 		{
-			DotNetUtils dotNetUtils = new DotNetUtils();
 			// The check is for 4.8 even though the logged message names 4.6.
-			if (!dotNetUtils.IsInstalled(DotNetUtils.VersionType.dot_net_4_8))
+			if (!new DotNetUtils().IsInstalled(DotNetUtils.VersionType.dot_net_4_8))
 			{
 				logger.LogError("[系统未安装.net framework4.6 或以上版本，将自动退出程序]");
 				Manager.WriteExitFlag();

@@ -8,7 +8,7 @@ namespace PELDEBEX.ServerCluster.Personal
 		{
 			// The process hosts exactly one service; Run blocks until the service controller stops
 			// it.
-			ServiceBase.Run(new ServiceBase[1]
+			ServiceBase.Run(new ServiceBase[]
 			{
 				new PersonalServer()
 			});

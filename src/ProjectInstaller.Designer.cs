@@ -18,12 +18,12 @@ namespace PELDEBEX.ServerCluster.Personal
 			serviceProcessInstaller.Password = null;
 			serviceProcessInstaller.Username = null;
 			serviceInstaller.ServiceName = "Personal.Service";
-			serviceInstaller.ServicesDependedOn = new string[1]
+			serviceInstaller.ServicesDependedOn = new string[]
 			{
 				"Spooler"
 			};
 			serviceInstaller.StartType = ServiceStartMode.Automatic;
-			base.Installers.AddRange(new Installer[2]
+			base.Installers.AddRange(new Installer[]
 			{
 				serviceProcessInstaller,
 				serviceInstaller
